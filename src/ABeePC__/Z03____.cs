@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+using Autodesk.Revit.Attributes;
+
+namespace IXRIRIO.ABeePC助手
+{
+    /// <summary>
+    /// Manual mode lets the command open its own transaction, which every parameter Set and tag
+    /// move below needs.
+    /// </summary>
+    [Transaction(TransactionMode.Manual)]
+    public class Z03标记方向 : IExternalCommand
+    {
+        public Result Execute(ExternalCommandData revit, ref string message, ElementSet elements)
+        {
+            UIDocument uidoc = revit.Application.ActiveUIDocument;
+
+            Document doc = uidoc.Document;
+
+            // 过滤器获得标记
+            FilteredElementCollector tags = new FilteredElementCollector(doc);
+            tags.OfCategory(BuiltInCategory.OST_StructuralFramingTags).OfClass(typeof(IndependentTag));
+
+            double angle = 0.0;
+            try
+            {
+                List<ElementId> ids = new List<ElementId>();
+                using (Transaction tran = new Transaction(doc, "移动标记"))
+                {
+                    tran.Start();
+                    foreach (IndependentTag tag in tags)
+                    {
+                        // If the tag family has no parameter named 方向, this is null and the Set
+                        // below throws, which aborts the whole loop and rolls back every tag.
+                        Parameter tagparam = tag.LookupParameter("方向");
+                        //获得标记引用梁
+                        ElementId refId = tag.TaggedLocalElementId;
+                        // Works only for point-based framing; a tag on a beam placed by a curve
+                        // has no LocationPoint, so lp is null and the loop ends in the catch.
+                        FamilyInstance bengber = doc.GetElement(refId) as FamilyInstance;
+                        //梁信息
+                        LocationPoint lp = bengber.Location as LocationPoint;
+                        double rotation = lp.Rotation;
+                        angle = rotation;
+                        XYZ p = lp.Point;
+                        // 梁两角度
+                        XYZ sp = XYZ.Zero;
+                        XYZ ep = XYZ.Zero;
+                        double beta = rotation;
+                        sp = p;
+                        ep = new XYZ(sp.X, sp.Y, sp.Z + 2);
+                        Line ln = Line.CreateBound(sp, ep);
+                        //標記方向
+                        if (rotation * 57.29577952 % 179 < 20)
+                        {
+                            tagparam.Set(0);
+                        }
+                        else
+                        {
+                            tagparam.Set(1);
+                        }
+                        //移动标记位置
+                        XYZ tp = tag.TagHeadPosition;
+                        // Horizontal beams move their tag 1.5 feet (internal units) down in Y,
+                        // others 1.5 feet left in X.
+                        XYZ p1 = new XYZ(tp.X, tp.Y - 1.5, tp.Z);
+                        XYZ p2 = new XYZ(tp.X - 1.5, tp.Y, tp.Z);
+
+                        //根据桁架钢筋数移动标记
+                        Parameter p3 = bengber.Symbol.LookupParameter("桁架钢筋数");
+                        // Both counts 4 and 2 take the same moves; any other count, or an empty
+                        // value, leaves the tag where it is, though its flag is already set.
+                        if (p3.AsValueString() == "4")
+                        {
+                            if (rotation * 57.29577952 % 179 < 20)
+                            {
+                                tag.TagHeadPosition = p1;
+                            }
+                            else
+                            {
+                                tag.TagHeadPosition = p2;
+                            }
+                        }
+                        else if (p3.AsValueString() == "2")
+                        {
+                            if (rotation * 57.29577952 % 179 < 20)
+                            {
+                                tag.TagHeadPosition = p1;
+                            }
+                            else
+                            {
+                                tag.TagHeadPosition = p2;
+                            }
+                        }
+                        else
+                        {
+                            continue;
+                        }
+                    }
+                    tran.Commit();
+                }
+
+
+            }
+            catch (Exception ex)
+            {
+                // Any failure skips the commit, so disposing the transaction rolls back all
+                // changes, yet the command still reports success.
+                TaskDialog.Show("aa", ex.ToString());
+            }
+            return Result.Succeeded;
+        }
+    }
+}
