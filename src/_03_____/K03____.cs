@@ -8,6 +8,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using Autodesk.Revit.UI.Selection;
+using View = Autodesk.Revit.DB.View;
 
 //图纸编号排序子程序功能：图纸编号必须是：DSTU-001：平面坐标一
 //“DSTU”字母之后“-”之前，存在按顺序编号001，002，003……，对相同的，添加字母，
