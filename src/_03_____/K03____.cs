@@ -218,7 +218,7 @@ namespace IXRIRIO._03开发过程版
                 {
                     string[] ssss = ss.Split('：');
                     //定义数字提取变量
-                    string ssssss = System.Text.RegularExpressions.Regex.Replace(ssss[0], "[^0-9]+", "");
+                    string ssssss = Convert.ToInt32(System.Text.RegularExpressions.Regex.Replace(ssss[0], "[^0-9]+", "")).ToString();
                     if (ii_tostring == ssssss)
                     {
                         //提取字母部分
@@ -283,9 +283,7 @@ namespace IXRIRIO._03开发过程版
                 {
                     string[] name3Split = name2.Split('：');
                     string[] name4Split = name3Split[0].Split('-');
-                    // Compares against the raw text after the hyphen, so 001 matches the key 1
-                    // only when leading zeros are absent.
-                    string viewNumber = name4Split[1].Replace("详图", "");
+                    string viewNumber = name4Split[1].Replace("详图", "").TrimStart('0');
 
                     if (viewNumber == aa2)
                     {
@@ -344,7 +342,7 @@ namespace IXRIRIO._03开发过程版
             string ss1 = null;
             string name3 = null;
             string[] names = name.Split('：');
-            string num1 = System.Text.RegularExpressions.Regex.Replace(names[0], "[^0-9]+", "");
+            string num1 = Convert.ToInt32(System.Text.RegularExpressions.Regex.Replace(names[0], "[^0-9]+", "")).ToString();
             string[] ssss = names[0].Split('-');
             string sssss = System.Text.RegularExpressions.Regex.Replace(ssss[1], "[^A-Z]+", "");
 

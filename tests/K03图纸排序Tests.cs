@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using Autodesk.Revit.UI;
+using IXRIRIO._03开发过程版;
+using Xunit;
+
+namespace IXRIRIO.Tests
+{
+    public class K03图纸排序Tests
+    {
+        [Fact]
+        public void SelectedSheetsAreNamedPrefixPlusTheirPlaceByNumberLetterAndFigure()
+        {
+            var host = new Host(SheetsModel.Xml, 21, 22, 23, 24);
+            Host.Answer<K03图纸排序窗口>("结施-");
+
+            Assert.Equal(Result.Succeeded, host.Run(new K03图纸排序()));
+
+            // DSTU-2, DSTU-1B：图2, DSTU-1, DSTU-003
+            Assert.Equal("结施-3", host.Value(21, "图纸名称"));
+            Assert.Equal("结施-2", host.Value(22, "图纸名称"));
+            Assert.Equal("结施-1", host.Value(23, "图纸名称"));
+            Assert.Equal("结施-4", host.Value(24, "图纸名称"));
+        }
+
+        [Fact]
+        public void CancelReturnsCancelledAndANonSheetInTheSelectionChangesNothing()
+        {
+            var host = new Host(SheetsModel.Xml, 21, 22);
+            Host.Answer<K03图纸排序窗口>(null);
+            Assert.Equal(Result.Cancelled, host.Run(new K03图纸排序()));
+
+            host = new Host(SheetsModel.Xml, 21, 10);
+            Host.Answer<K03图纸排序窗口>("结施-");
+            Assert.Equal(Result.Succeeded, host.Run(new K03图纸排序()));
+
+            Assert.Equal("PB1详图", host.Value(21, "图纸名称"));
+        }
+
+        [Fact]
+        public void LeadingZerosGiveTheSameKeysAsTheNumberWithout()
+        {
+            Assert.Equal(new List<string> { "1A00", "1B20", "3A00" },
+                K03图纸排序.GetBianHao(new List<string> { "DSTU-003", "DSTU-001B：图2", "DSTU-001" }));
+            Assert.Equal("1B20", K03图纸排序.Bian("DSTU-001B：图2"));
+            Assert.Equal("1A00", K03图纸排序.Bian("DSTU-1"));
+        }
+    }
+}
