@@ -10,7 +10,7 @@ using Xunit;
 
 namespace IXRIRIO.Tests
 {
-    /// <summary>Does the host's part for a test: opens a model written from XML, selects, runs one command.</summary>
+    /// <summary>Does the host's part for a test: opens a model written from XML (active view 1), selects, runs one command.</summary>
     sealed class Host
     {
         public readonly UIApplication App = new UIApplication();
@@ -19,7 +19,7 @@ namespace IXRIRIO.Tests
         public Host(string elements, params int[] selected)
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".rvt");
-            File.WriteAllText(path, "<Model ActiveView=\"1\" DefaultLineStyle=\"2\">" + elements + "</Model>");
+            File.WriteAllText(path, "<Model ActiveView='1'><ViewPlan Id='1' Name='标高 1' />" + elements + "</Model>");
             App.OpenAndActivateDocument(path);
             App.ActiveUIDocument.Selection.SetElementIds(selected.Select(i => new ElementId(i)).ToList());
         }
