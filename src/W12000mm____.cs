@@ -522,7 +522,7 @@ namespace IXRIRIO
             Ban.Symbol.LookupParameter("b1").Set(f3);
             huanhui.Add(f3);
             //计算筋位置判断个位数切换
-            double PP1 = f3 * 304.8;
+            double PP1 = Math.Round(f3 * 304.8, 6);
             // In the example, 190 mod 50 = 40, which falls to the last branch: 4# lower distance
             // 40 mm and upper distance 20 mm. Each band shifts the pair so that the lower and
             // upper distances differ by 20 mm (or −20 mm), except when PP is 0, which gives 50 /
@@ -625,7 +625,7 @@ namespace IXRIRIO
             double f3 = (_XXFBSJJ + 20 / 304.8 + _2hjcz2) / 2 - (double)(10 / 304.8); ;
             Ban.Symbol.LookupParameter("a1").Set(f3);
             //计算筋位置判断个位数切换
-            double PP1 = f3 * 304.8;
+            double PP1 = Math.Round(f3 * 304.8, 6);
             double PP = PP1 % 50;
             // The remainder bands here mirror the 4# rules, with left taking the lower value and
             // right the upper value.

@@ -1,0 +1,72 @@
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace IXRIRIO.Tests
+{
+    public class Z11自动附加钢筋Tests
+    {
+        /// <summary>A slab 10 ft by 5 ft at (10, 20) turned 90°, trusses 0.5 ft from each edge on bars at 0.5 ft spacing from b1 0.5 ft.</summary>
+        const string Model = @"
+  <Family Id='2' Name='预制板' Category='OST_GenericModel' />
+  <FamilySymbol Id='3' Name='PB1' Family='2'>
+    <Parameter Name='桁架钢筋数' Integer='2' /><Parameter Name='实际板宽' Double='5' /><Parameter Name='实际板跨' Double='10' />
+    <Parameter Name='第一根桁架的位置距离下' Double='0.5' /><Parameter Name='第一根桁架的位置距离上' Double='0.5' />
+    <Parameter Name='b1' Double='0.5' /><Parameter Name='X向分布筋间距' Double='0.5' /><Parameter Name='2#钢筋数' Integer='9' />
+    <Parameter Name='桁架是否替换2#钢筋' Integer='1' /><Parameter Name='2#筋类型' Integer='0' />
+    <Parameter Name='2#δ1' Double='0.2' /><Parameter Name='2#δ2' Double='0.2' />
+    <Parameter Name='2#单向板参数l1' Double='0.25' /><Parameter Name='2#单向板参数l2' Double='0.25' />
+    <Parameter Name='2#双向板参数l1' Double='0.3' /><Parameter Name='2#双向板参数l2' Double='0.3' />
+    <Parameter Name='2#钢筋直径' Double='0.03' /><Parameter Name='桁架是否下移' String='否' /><Parameter Name='预制板厚' Double='0.2' />
+  </FamilySymbol>
+  <Family Id='4' Name='板混凝土' Category='OST_GenericModel' />
+  <FamilySymbol Id='5' Name='板混凝土' Family='4' />
+  <FamilyInstance Id='6' Symbol='5' Point='10 20 0' BoxMin='0 0 0' BoxMax='10 5 0.2' />
+  <Family Id='7' Name='附加筋' Category='OST_GenericModel'>
+    <Parameter Name='钢筋类型' Integer='0' /><Parameter Name='钢筋直径' Double='0' /><Parameter Name='钢筋长度' Double='0' />
+    <Parameter Name='板厚' Double='0' /><Parameter Name='上钢筋平直段长度' Double='0' /><Parameter Name='下钢筋平直段长度' Double='0' />
+    <Parameter Name='钢筋转弯半径' Double='0' /><Parameter Name='GJTypeID' String='' /><Parameter Name='钢筋位置' Double='0' />
+  </Family>
+  <FamilySymbol Id='8' Name='附加筋-直筋（单）' Family='7' />
+  <FamilyInstance Id='10' Symbol='3' Point='10 20 0' Rotation='1.5707963267948966' SubComponents='6' />
+  <TextNote Id='30' Text='说明' OwnerView='1' />";
+
+        static FamilyInstance[] Bars(Host host) => new FilteredElementCollector(host.Doc).OfClass(typeof(FamilyInstance))
+            .Cast<FamilyInstance>().Where(i => i.Name == "附加筋-直筋（单）").ToArray();
+
+        [Fact]
+        public void BarsGoAtBothEndsOfEachTrussOnABarTurnedWithTheSlab()
+        {
+            var host = new Host(Model, 10, 30);
+
+            Assert.Equal(Result.Succeeded, host.Run(new Z11自动附加钢筋()));
+
+            FamilyInstance[] bars = Bars(host);
+            Assert.Equal(4, bars.Length);
+            // Unturned, the start-end bars stand at x 0.734 ft from the slab and y 0.5 and 4.5 ft; turned 90° about it.
+            var near = (LocationPoint)bars[0].Location;
+            Assert.Equal(9.5, near.Point.X, 9);
+            Assert.Equal(20.734251968503937, near.Point.Y, 9);
+            Assert.Equal(1.5707963267948966, near.Rotation, 9);
+            Assert.Equal(5.5, ((LocationPoint)bars[1].Location).Point.X, 9);
+            Assert.Equal(29.26492782152231, ((LocationPoint)bars[3].Location).Point.Y, 9);
+            Assert.Equal("600", bars[0].LookupParameter("钢筋长度").AsValueString());
+            Assert.Equal("601", bars[2].LookupParameter("钢筋长度").AsValueString());
+            Assert.Equal(0.049212598425196846 + 0.03, bars[0].LookupParameter("钢筋位置").AsDouble(), 12);
+            Assert.Equal("12001", bars[0].LookupParameter("GJTypeID").AsString());
+        }
+
+        [Fact]
+        public void NoBarsWithoutTheReplaceFlagAndFailedForATrussCountOutside2To6()
+        {
+            var host = new Host(Model.Replace("'桁架是否替换2#钢筋' Integer='1'", "'桁架是否替换2#钢筋' Integer='0'"), 10);
+            Assert.Equal(Result.Succeeded, host.Run(new Z11自动附加钢筋()));
+            Assert.Empty(Bars(host));
+
+            host = new Host(Model.Replace("'桁架钢筋数' Integer='2'", "'桁架钢筋数' Integer='7'"), 10);
+            Assert.Equal(Result.Failed, host.Run(new Z11自动附加钢筋()));
+            Assert.Empty(Bars(host));
+        }
+    }
+}
