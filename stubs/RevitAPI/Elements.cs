@@ -97,6 +97,11 @@ namespace Autodesk.Revit.DB
             ((string)x.Attribute(attribute) ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)
                 .Select(s => new ElementId(int.Parse(s, CultureInfo.InvariantCulture))).ToList();
 
+        internal static void WriteIds(XElement x, string attribute, List<ElementId> ids)
+        {
+            if (ids.Count > 0) x.SetAttributeValue(attribute, string.Join(" ", ids));
+        }
+
         internal static XYZ ReadXYZ(XElement x, string attribute) =>
             x.Attribute(attribute) is XAttribute a ? XYZ.Parse(a.Value) : null;
     }
@@ -230,7 +235,7 @@ namespace Autodesk.Revit.DB
                 x.SetAttributeValue("Point", lp.Point);
                 x.SetAttributeValue("Rotation", lp.Rotation.ToString("R", CultureInfo.InvariantCulture));
             }
-            if (subComponentIds.Count > 0) x.SetAttributeValue("SubComponents", string.Join(" ", subComponentIds));
+            WriteIds(x, "SubComponents", subComponentIds);
             if (boxMin != null)
             {
                 x.SetAttributeValue("BoxMin", boxMin);
@@ -388,7 +393,7 @@ namespace Autodesk.Revit.DB
         internal override void Write(XElement x)
         {
             base.Write(x);
-            if (placedViewIds.Count > 0) x.SetAttributeValue("Views", string.Join(" ", placedViewIds));
+            WriteIds(x, "Views", placedViewIds);
         }
     }
 
@@ -450,7 +455,7 @@ namespace Autodesk.Revit.DB
         internal override void Write(XElement x)
         {
             base.Write(x);
-            x.SetAttributeValue("Members", string.Join(" ", memberIds));
+            WriteIds(x, "Members", memberIds);
         }
     }
 
@@ -549,7 +554,7 @@ namespace Autodesk.Revit.DB
 
         internal Dimension() { }
 
-        public DimensionType DimensionType => Get<DimensionType>(typeId);
+        internal DimensionType DimensionType => Get<DimensionType>(typeId);
 
         /// <summary>The name of its type.</summary>
         public override string Name => DimensionType?.Name ?? name;

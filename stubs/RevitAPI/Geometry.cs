@@ -20,7 +20,6 @@ namespace Autodesk.Revit.DB
 
         public static XYZ Zero { get; } = new XYZ(0, 0, 0);
         public static XYZ BasisX { get; } = new XYZ(1, 0, 0);
-        public static XYZ BasisY { get; } = new XYZ(0, 1, 0);
         public static XYZ BasisZ { get; } = new XYZ(0, 0, 1);
 
         internal XYZ Add(XYZ o) => new XYZ(X + o.X, Y + o.Y, Z + o.Z);
@@ -112,7 +111,7 @@ namespace Autodesk.Revit.DB
 
         public XYZ Direction => End.Subtract(Start).Normalize();
 
-        public double Length => End.Subtract(Start).GetLength();
+        internal double Length => End.Subtract(Start).GetLength();
 
         /// <summary>The distance from the point to the nearest point of the bounded line.</summary>
         public double Distance(XYZ point)
@@ -179,7 +178,7 @@ namespace Autodesk.Revit.DB
             {
                 new PlanarFace(XYZ.BasisZ, dx * dy), new PlanarFace(new XYZ(0, 0, -1), dx * dy),
                 new PlanarFace(XYZ.BasisX, dy * dz), new PlanarFace(new XYZ(-1, 0, 0), dy * dz),
-                new PlanarFace(XYZ.BasisY, dx * dz), new PlanarFace(new XYZ(0, -1, 0), dx * dz),
+                new PlanarFace(new XYZ(0, 1, 0), dx * dz), new PlanarFace(new XYZ(0, -1, 0), dx * dz),
             };
         }
 
