@@ -82,10 +82,9 @@ namespace IXRIRIO
                         PaiYiHao(familyInstance);
 
                         List<double> PaiHangJated = PaiHangJia(familyInstance, hengJiaShu, yijia);
-                        // Intersect compares doubles exactly. A girder only counts as standing on
-                        // a distribution bar when both calculations give the identical value in
-                        // feet.
-                        List<double> TestParam = hengjiaWeizhi.Intersect(PaiHangJated).ToList();
+                        // A girder counts as standing on a distribution bar when both give the
+                        // same position in millimetres, rounded like PP1.
+                        List<double> TestParam = hengjiaWeizhi.Where(o => PaiHangJated.Exists(p => Math.Round(p * 304.8, 6) == Math.Round(o * 304.8, 6))).ToList();
 
                         // The replace flag is 1 only when a girder coincides with a bar and the
                         // user answered Yes. In every other case it is reset to 0.
@@ -117,7 +116,7 @@ namespace IXRIRIO
                         double yijia = hengjiaWeizhi[1] + 0.06561679790026247;
 
                         List<double> PaiHangJated = PaiHangJia(familyInstance, hengJiaShu, yijia);
-                        List<double> TestParam = hengjiaWeizhi.Intersect(PaiHangJated).ToList();
+                        List<double> TestParam = hengjiaWeizhi.Where(o => PaiHangJated.Exists(p => Math.Round(p * 304.8, 6) == Math.Round(o * 304.8, 6))).ToList();
 
                         if (TestParam.Count() > 0)
                         {

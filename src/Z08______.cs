@@ -33,21 +33,19 @@ namespace IXRIRIO
                 return Result.Succeeded;
             }
             else {
-                // These strings carry over between sheets: a sheet with no drafting view keeps the
-                // detail number of the previous sheet.
                 String pfTypeName = null;
-                String tuZhiNumber = null;//图纸编号
                 String pfViewName = null;
                 String modelName = null;//模型构件名称
                 String modelTuMingName = null;
                 String resultString = null;
                 List<String> titleNameList = new List<string>();//企图找出所有图名
                 List<String> titleName2List = new List<string>();//存储模型图名
-                List<string> calloutNumberList = new List<string>();//与模型匹配的详图符号列表
 
                 //循环遍历筛选出的所有图纸
                 foreach (ElementId idobj in idAllObjects)
                 {
+                    String tuZhiNumber = null;//图纸编号
+                    List<string> calloutNumberList = new List<string>();//与模型匹配的详图符号列表
                     //只处理结构施工详图
                     ViewSheet vs = doc.GetElement(idobj) as ViewSheet;
                     //得到图纸上所有的视图(详图)

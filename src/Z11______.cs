@@ -199,10 +199,9 @@ namespace IXRIRIO
                             e = (B1 + j * X1);
                             li_1.Add(e);
                         }
-                        // Keeps only distribution-bar offsets that exactly equal a girder offset;
-                        // values are compared as doubles with no tolerance, and Intersect also
-                        // drops duplicates.
-                        li_换班上1 = li_1.Intersect(li_桁架位置判断).ToList();
+                        // Keeps only distribution-bar offsets that equal a girder offset in
+                        // millimetres, rounded to 6 places.
+                        li_换班上1 = li_1.Where(o => li_桁架位置判断.Exists(p => Math.Round(p * 304.8, 6) == Math.Round(o * 304.8, 6))).ToList();
                     }
                     catch
                     {

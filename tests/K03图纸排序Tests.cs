@@ -37,12 +37,14 @@ namespace IXRIRIO.Tests
         }
 
         [Fact]
-        public void LeadingZerosGiveTheSameKeysAsTheNumberWithout()
+        public void LeadingZerosAndAnExplicitAGiveTheSameKeysAsTheNumberWithout()
         {
             Assert.Equal(new List<string> { "1A00", "1B20", "3A00" },
                 K03图纸排序.GetBianHao(new List<string> { "DSTU-003", "DSTU-001B：图2", "DSTU-001" }));
             Assert.Equal("1B20", K03图纸排序.Bian("DSTU-001B：图2"));
             Assert.Equal("1A00", K03图纸排序.Bian("DSTU-1"));
+            Assert.Equal(new List<string> { "1A00", "2A00", "2B00", "3A00" },
+                K03图纸排序.GetBianHao(new List<string> { "DSTU-003", "DSTU-002B", "DSTU-002A", "DSTU-001" }));
         }
     }
 }

@@ -26,6 +26,20 @@ namespace IXRIRIO.Tests
         }
 
         [Fact]
+        public void EachSheetIsCheckedOnItsOwnWhateverSheetMatchedBeforeIt()
+        {
+            // 25 holds slab 10's view under PB2's name, 26 no drafting view; 21 before them matches PB1 and slab 10.
+            var host = new Host(SheetsModel.Xml + @"
+  <ViewDrafting Id='33' Name='PB2详图(10)' />
+  <ViewSheet Id='25' Views='33'><Parameter Name='图纸名称' String='PB2：洞口' /></ViewSheet>
+  <ViewSheet Id='26'><Parameter Name='图纸名称' String='PB2详图：洞口' /></ViewSheet>", 21, 25, 26);
+
+            host.Run(new Z08图模一致检查());
+
+            Assert.Contains("请仔细检查以下图纸：\n\rPB2：洞口\n\rPB2详图：洞口", host.Output);
+        }
+
+        [Fact]
         public void WithNothingSelectedItSaysSo()
         {
             var host = new Host(SheetsModel.Xml);

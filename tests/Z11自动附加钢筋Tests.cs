@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
@@ -55,6 +56,22 @@ namespace IXRIRIO.Tests
             Assert.Equal("601", bars[2].LookupParameter("钢筋长度").AsValueString());
             Assert.Equal(0.049212598425196846 + 0.03, bars[0].LookupParameter("钢筋位置").AsDouble(), 12);
             Assert.Equal("12001", bars[0].LookupParameter("GJTypeID").AsString());
+        }
+
+        [Fact]
+        public void BarsGoOnEveryTrussWhoseOffsetEqualsABarsInMillimetres()
+        {
+            // W12's layout for 2000 mm at 150 mm: b1 90 mm, trusses at 210, 690, 1290 and 1790 mm; 690 = 90 + 4 × 150 and 1290 = 90 + 8 × 150.
+            var host = new Host(Model.Replace("Integer='2' /><Parameter Name='实际板宽' Double='5'", "Integer='4' /><Parameter Name='实际板宽' Double='6.5616797900262469'")
+                .Replace("Double='0.5' /><Parameter Name='第一根桁架的位置距离上' Double='0.5'", "Double='0.68897637795275624' /><Parameter Name='第一根桁架的位置距离上' Double='0.68897637795275624'"
+                    + " /><Parameter Name='第二根桁架与第一根桁架的距离下使用值' Double='1.5748031496062986' /><Parameter Name='第二根桁架与第一根桁架的距离上使用值' Double='1.6404199475065613'")
+                .Replace("'b1' Double='0.5' /><Parameter Name='X向分布筋间距' Double='0.5'", "'b1' Double='0.29527559055118147' /><Parameter Name='X向分布筋间距' Double='0.49212598425196846'"), 10);
+
+            Assert.Equal(Result.Succeeded, host.Run(new Z11自动附加钢筋()));
+
+            // Turned 90° about x 10 ft, so an offset y from the lower edge stands at x 10 − y.
+            Assert.Equal(new[] { 690.0, 1290.0, 690.0, 1290.0 },
+                Bars(host).Select(b => Math.Round((10 - ((LocationPoint)b.Location).Point.X) * 304.8, 6)));
         }
 
         [Fact]

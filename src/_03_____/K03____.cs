@@ -285,7 +285,7 @@ namespace IXRIRIO._03开发过程版
                     string[] name4Split = name3Split[0].Split('-');
                     string viewNumber = name4Split[1].Replace("详图", "").TrimStart('0');
 
-                    if (viewNumber == aa2)
+                    if (viewNumber.Replace("A", "") == aa2)
                     {
                         if (name3Split.Count() > 1)
                         {
