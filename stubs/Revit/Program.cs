@@ -1,7 +1,7 @@
 // A stand-in for Revit, not Revit: it does Revit's part for one command run. It opens a model
 // file (the stand-in's XML form), selects the ids, finds the command in IXRIRIO.addin, creates
 // the class from the manifest's Assembly and FullClassName, calls Execute, prints the Result and
-// message, and saves the model.
+// message and the selected ids, and saves the model when the Result is Succeeded.
 using System;
 using System.IO;
 using System.Linq;
@@ -55,7 +55,9 @@ namespace Revit
                 return 1;
             }
             Console.WriteLine("Result: " + result + (string.IsNullOrEmpty(message) ? "" : " " + message));
-            uidoc.Document.Save();
+            Console.WriteLine("Selection: " + string.Join(" ", uidoc.Selection.GetElementIds()));
+            if (result == Result.Succeeded)
+                uidoc.Document.Save();
             return 0;
         }
     }

@@ -286,9 +286,12 @@ namespace Autodesk.Revit.Creation
             return instance;
         }
 
-        /// <summary>A model instance at the point, on the face.</summary>
-        public FamilyInstance NewFamilyInstance(Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol) =>
-            NewInstance(location, symbol);
+        /// <summary>A model instance at the point projected onto the face's plane.</summary>
+        public FamilyInstance NewFamilyInstance(Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
+        {
+            var plane = (PlanarFace)face;
+            return NewInstance(location.Subtract(plane.FaceNormal.Multiply(location.Subtract(plane.Origin).DotProduct(plane.FaceNormal))), symbol);
+        }
 
         FamilyInstance NewInstance(XYZ point, FamilySymbol symbol)
         {

@@ -28,7 +28,11 @@ namespace Autodesk.Revit.DB
         internal double DotProduct(XYZ o) => X * o.X + Y * o.Y + Z * o.Z;
         internal XYZ CrossProduct(XYZ o) => new XYZ(Y * o.Z - Z * o.Y, Z * o.X - X * o.Z, X * o.Y - Y * o.X);
         internal double GetLength() => Math.Sqrt(DotProduct(this));
-        internal XYZ Normalize() => Multiply(1 / GetLength());
+        internal XYZ Normalize()
+        {
+            double length = GetLength();
+            return new XYZ(X / length, Y / length, Z / length);
+        }
 
         /// <summary>Turns the point by angle radians about the axis through origin along dir (right hand).</summary>
         internal XYZ Rotate(XYZ origin, XYZ dir, double angle)
@@ -155,8 +159,10 @@ namespace Autodesk.Revit.DB
 
     public class PlanarFace : Face
     {
-        internal PlanarFace(XYZ normal, double area) : base(area) { FaceNormal = normal; }
+        internal PlanarFace(XYZ normal, XYZ origin, double area) : base(area) { FaceNormal = normal; Origin = origin; }
         public XYZ FaceNormal { get; }
+        /// <summary>A point of the face's plane.</summary>
+        internal XYZ Origin { get; }
     }
 
     public class FaceArray : List<Face> { }
@@ -176,9 +182,9 @@ namespace Autodesk.Revit.DB
                 Edges.Add(new Edge(Line.CreateBound(c[e[0]], c[e[1]]).Copy(referenceOwner)));
             Faces = new FaceArray
             {
-                new PlanarFace(XYZ.BasisZ, dx * dy), new PlanarFace(new XYZ(0, 0, -1), dx * dy),
-                new PlanarFace(XYZ.BasisX, dy * dz), new PlanarFace(new XYZ(-1, 0, 0), dy * dz),
-                new PlanarFace(new XYZ(0, 1, 0), dx * dz), new PlanarFace(new XYZ(0, -1, 0), dx * dz),
+                new PlanarFace(XYZ.BasisZ, max, dx * dy), new PlanarFace(new XYZ(0, 0, -1), min, dx * dy),
+                new PlanarFace(XYZ.BasisX, max, dy * dz), new PlanarFace(new XYZ(-1, 0, 0), min, dy * dz),
+                new PlanarFace(new XYZ(0, 1, 0), max, dx * dz), new PlanarFace(new XYZ(0, -1, 0), min, dx * dz),
             };
         }
 
