@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.UI;
 using IXRIRIO._03开发过程版;
 using Xunit;
@@ -39,12 +40,22 @@ namespace IXRIRIO.Tests
         [Fact]
         public void LeadingZerosAndAnExplicitAGiveTheSameKeysAsTheNumberWithout()
         {
-            Assert.Equal(new List<string> { "1A00", "1B20", "3A00" },
+            Assert.Equal(new List<string> { "1A00", "1B02", "3A00" },
                 K03图纸排序.GetBianHao(new List<string> { "DSTU-003", "DSTU-001B：图2", "DSTU-001" }));
-            Assert.Equal("1B20", K03图纸排序.Bian("DSTU-001B：图2"));
+            Assert.Equal("1B02", K03图纸排序.Bian("DSTU-001B：图2"));
             Assert.Equal("1A00", K03图纸排序.Bian("DSTU-1"));
             Assert.Equal(new List<string> { "1A00", "2A00", "2B00", "3A00" },
                 K03图纸排序.GetBianHao(new List<string> { "DSTU-003", "DSTU-002B", "DSTU-002A", "DSTU-001" }));
+        }
+
+        [Fact]
+        public void AFigureWithoutDigitsCountsAsNoFigureAndFigure1And10GetTheirOwnPlaces()
+        {
+            var names = new List<string> { "DSTU-001：图10", "DSTU-001：图1", "DSTU-001：图2", "DSTU-002：平面坐标二" };
+            List<string> keys = K03图纸排序.GetBianHao(names);
+
+            Assert.Equal(new List<string> { "1A01", "1A02", "1A10", "2A00" }, keys);
+            Assert.Equal(new[] { 2, 0, 1, 3 }, names.Select(o => keys.IndexOf(K03图纸排序.Bian(o))));
         }
     }
 }

@@ -162,7 +162,7 @@ namespace IXRIRIO._03开发过程版
         }
         /// <summary>
         /// Returns sorted keys of number, letter and figure, for example DSTU-001 and DSTU-001B：图2
-        /// give 1A00 and 1B20.
+        /// give 1A00 and 1B02.
         /// </summary>
         public static List<string> GetBianHao(List<string> name)
         {
@@ -291,7 +291,7 @@ namespace IXRIRIO._03开发过程版
                         {
                             //图2  图3 图11
                             string name00 = System.Text.RegularExpressions.Regex.Replace(name3Split[1], "[^0-9]+", "");
-                            int rvt0 = Convert.ToInt32(name00);
+                            int rvt0 = name00 == "" ? 0 : Convert.ToInt32(name00);
                             only0102Add.Add(rvt0);
                         }
                         else
@@ -318,10 +318,9 @@ namespace IXRIRIO._03开发过程版
                 string aa1 = aa;
                 foreach (int lis in only0102AddsSubString)
                 {
-                    // Figure numbers are right-padded to two digits, so 2 becomes 20 and 11 stays
-                    // 11, keeping the key length fixed; this differs from Bian only if its format
-                    // changes.
-                    string i1s = lis.ToString().PadRight(2, '0');
+                    // Figure numbers are left-padded to two digits, as in Bian, so 1 becomes 01
+                    // and no longer shares its key with 10.
+                    string i1s = lis.ToString().PadLeft(2, '0');
                     string cdd = (aa1 + i1s);
                     aa3.Add(cdd);
                 }
@@ -335,7 +334,7 @@ namespace IXRIRIO._03开发过程版
         }
         /// <summary>
         /// Builds the same key as GetBianHao for one sheet so its position can be found, for
-        /// example DSTU-003B：图1 gives 3B10.
+        /// example DSTU-003B：图1 gives 3B01.
         /// </summary>
         public static string Bian(string name)
         {
@@ -362,7 +361,7 @@ namespace IXRIRIO._03开发过程版
             if (names.Count() > 1)
             {
                 string num2 = System.Text.RegularExpressions.Regex.Replace(names[1], "[^0-9]+", "");
-                string num3 = num2.PadRight(2, '0');
+                string num3 = num2.PadLeft(2, '0');
                 name3 = ss1 + num3;
 
             }
