@@ -171,9 +171,15 @@ namespace Autodesk.Revit.DB
 
     public enum FailureProcessingResult { Continue, ProceedWithCommit }
 
+    public enum FailureSeverity { Warning, Error }
+
     public class FailureMessageAccessor
     {
-        internal FailureMessageAccessor() { }
+        readonly FailureSeverity severity;
+
+        internal FailureMessageAccessor(FailureSeverity severity = FailureSeverity.Warning) { this.severity = severity; }
+
+        public FailureSeverity GetSeverity() => severity;
     }
 
     public class FailuresAccessor
@@ -191,7 +197,13 @@ namespace Autodesk.Revit.DB
 
         public IList<FailureMessageAccessor> GetFailureMessages() => new List<FailureMessageAccessor>(messages);
 
-        public void DeleteWarning(FailureMessageAccessor failure) => messages.Remove(failure);
+        /// <summary>Removes a warning; an error cannot be deleted as one.</summary>
+        public void DeleteWarning(FailureMessageAccessor failure)
+        {
+            if (failure.GetSeverity() != FailureSeverity.Warning)
+                throw new ArgumentException("Only a warning can be deleted.");
+            messages.Remove(failure);
+        }
     }
 
     /// <summary>Every element of the document, or those drawn only in one view plus the model's instances and floors.</summary>
@@ -289,7 +301,7 @@ namespace Autodesk.Revit.Creation
         /// <summary>A model instance at the point projected onto the face's plane.</summary>
         public FamilyInstance NewFamilyInstance(Face face, XYZ location, XYZ referenceDirection, FamilySymbol symbol)
         {
-            var plane = (PlanarFace)face;
+            var plane = (PlanarFace)face ?? throw new ArgumentNullException(nameof(face));
             return NewInstance(location.Subtract(plane.FaceNormal.Multiply(location.Subtract(plane.Origin).DotProduct(plane.FaceNormal))), symbol);
         }
 
@@ -298,6 +310,8 @@ namespace Autodesk.Revit.Creation
             document.Modifying();
             if (symbol == null)
                 throw new ArgumentNullException(nameof(symbol));
+            if (!symbol.IsActive)
+                throw new InvalidOperationException("The symbol is not active.");
             var instance = new FamilyInstance { symbolId = symbol.Id };
             instance.location = new LocationPoint { Owner = instance, Point = point };
             instance.parameters = symbol.Family.parameters.Select(p => p.CopyTo(instance)).ToList();

@@ -146,8 +146,18 @@ namespace Autodesk.Revit.DB
     public class FamilySymbol : ElementType
     {
         internal ElementId familyId = ElementId.InvalidElementId;
+        internal bool active = true;
 
         internal FamilySymbol() { }
+
+        /// <summary>False for a type that the model marks Active="false", until it is activated.</summary>
+        public bool IsActive => active;
+
+        public void Activate()
+        {
+            Modify();
+            active = true;
+        }
 
         public Family Family => Get<Family>(familyId);
 
@@ -170,12 +180,14 @@ namespace Autodesk.Revit.DB
         {
             base.Read(x);
             familyId = ReadId(x, "Family");
+            active = (bool?)x.Attribute("Active") ?? true;
         }
 
         internal override void Write(XElement x)
         {
             base.Write(x);
             WriteId(x, "Family", familyId);
+            if (!active) x.SetAttributeValue("Active", "false");
         }
     }
 

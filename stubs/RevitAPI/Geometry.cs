@@ -20,6 +20,7 @@ namespace Autodesk.Revit.DB
 
         public static XYZ Zero { get; } = new XYZ(0, 0, 0);
         public static XYZ BasisX { get; } = new XYZ(1, 0, 0);
+        public static XYZ BasisY { get; } = new XYZ(0, 1, 0);
         public static XYZ BasisZ { get; } = new XYZ(0, 0, 1);
 
         internal XYZ Add(XYZ o) => new XYZ(X + o.X, Y + o.Y, Z + o.Z);
