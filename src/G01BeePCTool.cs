@@ -267,9 +267,9 @@ namespace IXRIRIO
                     string bianHao = ban.LookupParameter("编号").AsString();
                     string fuJian = ban.LookupParameter("附件类型").AsString();
                     string key = null;
-                    // An empty attachment type gives the bare number. Otherwise the full-width
-                    // colon joins them, in the same format that GetBianHao and Bian split on.
-                    if (fuJian == "")
+                    // An empty or unfilled attachment type gives the bare number. Otherwise the
+                    // full-width colon joins them, in the same format that GetBianHao and Bian split on.
+                    if (string.IsNullOrEmpty(fuJian))
                     {
                         key = bianHao;
                     }
@@ -305,6 +305,10 @@ namespace IXRIRIO
             foreach (var id in ids)
             {
                 ViewSheet vs = doc.GetElement(id) as ViewSheet;
+                if (vs == null)
+                {
+                    continue;
+                }
                 ICollection<ElementId> allplaced2 = vs.GetAllPlacedViews();
 
                 foreach (ElementId eyu2 in allplaced2)
@@ -315,8 +319,8 @@ namespace IXRIRIO
                         continue;
                     }
                     string ssa = e.Name.ToString();
-                    // Substring(0, 3) needs a view name of at least three characters.
-                    string Name2 = ssa.Substring(0, 3);
+                    // The first three characters are compared, and shorter names are used whole.
+                    string Name2 = ssa.Length >= 3 ? ssa.Substring(0, 3) : ssa;
                     if (Name2 == "前立面")
                     {
                         View view = doc.GetElement(eyu2) as View;
@@ -477,11 +481,17 @@ namespace IXRIRIO
 
                         // The dimension line runs from the first stub's end to the last stub's
                         // end, which in creation order are the slab start and the right overhang
-                        // end.
+                        // end. A view without a slab has no stubs and gets no dimension.
+                        if (pp.Count == 0)
+                        {
+                            continue;
+                        }
                         XYZ PXY = pp.First();
                         XYZ PXY2 = pp.Last();
                         Line Wa = Line.CreateBound(PXY, PXY2);
-                        Line br = Wa.CreateOffset(-3000, XYZ.BasisX) as Line;//引线定位
+                        // The line runs along X in the elevation, so BasisY turns the offset
+                        // into Z: 3000 mm below the stubs.
+                        Line br = Wa.CreateOffset(-3000 / 304.8, XYZ.BasisY) as Line;//引线定位
 
                         using (Transaction t = new Transaction(doc, "trans"))
                         {
@@ -576,6 +586,10 @@ namespace IXRIRIO
                             }
                         }
                         FamilyInstance ban = doc.GetElement(yu) as FamilyInstance;
+                        if (ban == null)
+                        {
+                            continue;
+                        }
                         LocationPoint LP = ban.Location as LocationPoint;
                         XYZ Point2 = LP.Point;
                         double Rotation = LP.Rotation;
@@ -1013,8 +1027,8 @@ namespace IXRIRIO
             return shuX;
         }
         /// <summary>
-        /// Lists 2# bar offsets in Y: the bottom and top 4# edge distances, b1, the bars spaced up
-        /// to 50 mm short of the width, and finally width minus the top distance.
+        /// Lists 2# bar offsets in Y: the bottom 4# edge distance, width minus the top one, b1, the
+        /// bars spaced up to 50 mm short of the width, and again width minus the top distance.
         /// </summary>
         public List<double> Get2Hao(Document doc, FamilyInstance ban)
         {
@@ -1026,7 +1040,7 @@ namespace IXRIRIO
             shu23.Add(hens);
             Parameter sxc = ban.Symbol.LookupParameter("4#筋距上");
             double shuz = sxc.AsDouble();
-            shu23.Add(shuz);
+            shu23.Add(dpb - shuz);
             Parameter xcc = ban.Symbol.LookupParameter("b1");
             double xcl = xcc.AsDouble();
             shu23.Add(xcl);

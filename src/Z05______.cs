@@ -55,9 +55,12 @@ namespace IXRIRIO
                 foreach (ElementId id in seledIds)
                 {
 
-                    // Every selected element is assumed to be a sheet; any other element makes
-                    // shit null and throws.
+                    // Only sheets are read; any other selected element is skipped.
                     ViewSheet shit = doc.GetElement(id) as ViewSheet;
+                    if (shit == null)
+                    {
+                        continue;
+                    }
 
                     Parameter pa = shit.LookupParameter("图纸名称");
 

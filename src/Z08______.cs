@@ -48,6 +48,10 @@ namespace IXRIRIO
                     List<string> calloutNumberList = new List<string>();//与模型匹配的详图符号列表
                     //只处理结构施工详图
                     ViewSheet vs = doc.GetElement(idobj) as ViewSheet;
+                    if (vs == null)
+                    {
+                        continue;
+                    }
                     //得到图纸上所有的视图(详图)
                     ICollection<ElementId> placedViews = vs.GetAllPlacedViews();
                     //遍历图上的详图
@@ -61,9 +65,12 @@ namespace IXRIRIO
                         }
                         pfViewName = vp.Name.ToString();    //得到视图名称
                         String[] v2 = pfViewName.Split('(');
-                        // The view name must hold a "(" and a ")" after it; the text between them
-                        // is taken as the sheet's detail number, and a name without "(" throws
-                        // here.
+                        // The text between "(" and ")" is taken as the sheet's detail number; a
+                        // view whose name holds no "(" gives none and is skipped.
+                        if (v2.Length < 2)
+                        {
+                            continue;
+                        }
                         String[] v3 = v2[1].Split(')');
                         // Only the last drafting view on the sheet decides the detail number.
                         tuZhiNumber = v3[0];//得到图纸编号

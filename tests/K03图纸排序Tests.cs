@@ -24,7 +24,7 @@ namespace IXRIRIO.Tests
         }
 
         [Fact]
-        public void CancelReturnsCancelledAndANonSheetInTheSelectionChangesNothing()
+        public void CancelReturnsCancelledAndANonSheetInTheSelectionFailsAndChangesNothing()
         {
             var host = new Host(SheetsModel.Xml, 21, 22);
             Host.Answer<K03图纸排序窗口>(null);
@@ -32,7 +32,7 @@ namespace IXRIRIO.Tests
 
             host = new Host(SheetsModel.Xml, 21, 10);
             Host.Answer<K03图纸排序窗口>("结施-");
-            Assert.Equal(Result.Succeeded, host.Run(new K03图纸排序()));
+            Assert.Equal(Result.Failed, host.Run(new K03图纸排序()));
 
             Assert.Equal("PB1详图", host.Value(21, "图纸名称"));
         }

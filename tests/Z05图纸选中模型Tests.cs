@@ -9,11 +9,11 @@ namespace IXRIRIO.Tests
         [Fact]
         public void SelectsTheSlabsNamedLikeTheSelectedSheets()
         {
-            var host = new Host(SheetsModel.Xml, 21, 22);
+            var host = new Host(SheetsModel.Xml, 21, 13, 22);
 
             Assert.Equal(Result.Succeeded, host.Run(new Z05图纸选中模型()));
 
-            // "PB1详图" gives PB1: slabs 10 and 11, not the column 13; "PB2：洞口" names no slab.
+            // "PB1详图" gives PB1: slabs 10 and 11, not the column 13, which as no sheet is passed over; "PB2：洞口" names no slab.
             Assert.Equal(new[] { "10", "11" }, host.App.ActiveUIDocument.Selection.GetElementIds().Select(i => i.ToString()));
             Assert.Contains("您已选中：2块构件", host.Output);
         }

@@ -1,3 +1,4 @@
+using Autodesk.Revit.UI;
 using Xunit;
 
 namespace IXRIRIO.Tests
@@ -37,6 +38,19 @@ namespace IXRIRIO.Tests
             host.Run(new Z08图模一致检查());
 
             Assert.Contains("请仔细检查以下图纸：\n\rPB2：洞口\n\rPB2详图：洞口", host.Output);
+        }
+
+        [Fact]
+        public void ElementsThatAreNoSheetsAndViewsWithoutANumberAreSkipped()
+        {
+            // 10 is a slab; 25 holds a drafting view named without "(" beside slab 10's view.
+            var host = new Host(SheetsModel.Xml + @"
+  <ViewDrafting Id='33' Name='说明' />
+  <ViewSheet Id='25' Views='33 30'><Parameter Name='图纸名称' String='PB1详图' /></ViewSheet>", 10, 25);
+
+            Assert.Equal(Result.Succeeded, host.Run(new Z08图模一致检查()));
+
+            Assert.Contains("恭喜你！选择的图纸与模型完全匹配", host.Output);
         }
 
         [Fact]

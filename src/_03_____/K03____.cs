@@ -57,7 +57,7 @@ namespace IXRIRIO._03开发过程版
                 foreach (ElementId els in collectIds)
                 {
                     // A selected element that is not a sheet makes this null and the catch below
-                    // silently ends the command without committing.
+                    // ends the command as Failed without committing.
                     ViewSheet AS = doc.GetElement(els) as ViewSheet;
                     Parameter viewName = AS.get_Parameter(BuiltInParameter.SHEET_NUMBER);
 
@@ -69,8 +69,9 @@ namespace IXRIRIO._03开发过程版
                 }
 
                 List<string> BviewStr = GetBianHao(nameList);
+                List<ElementId> renamed = new List<ElementId>();
 
-                Transaction tran = new Transaction(doc, "***");
+                using Transaction tran = new Transaction(doc, "***");
                 tran.Start();
 
                 foreach (ElementId els in collectIds)
@@ -92,11 +93,11 @@ namespace IXRIRIO._03开发过程版
                             // the same position.
                             int indx = BviewStr.IndexOf(st) + 1;
                             // DAS is a temporary marker, swapped for the user prefix in the next
-                            // loop; a name that already holds DAS elsewhere would also be changed
-                            // there.
+                            // loop, which reads only the sheets renamed here.
                             string rvtXX = "DAS" + indx.ToString();
                             Parameter pm = AS.get_Parameter(BuiltInParameter.SHEET_NAME);
                             pm.Set(rvtXX);
+                            renamed.Add(els);
 
                         }
                         else
@@ -108,24 +109,24 @@ namespace IXRIRIO._03开发过程版
 
                 }
 
-                foreach (ElementId els in collectIds)
+                foreach (ElementId els in renamed)
                 {
                     ViewSheet AS = doc.GetElement(els) as ViewSheet;
                     Parameter viewName = AS.get_Parameter(BuiltInParameter.SHEET_NAME);
 
                     string numbss = viewName.AsString();
-                    // The pass reads every selected sheet name, so it relies on the loop above
-                    // having set each one.
                     string NameN = numbss.Replace("DAS", nameNumber);
                     viewName.Set(NameN);
                 }
 
                 tran.Commit();
             }
-            catch
-            { }
-            // Errors are swallowed and the open transaction is never committed, yet success is
-            // returned.
+            catch (Exception ex)
+            {
+                // The open transaction is rolled back as it is disposed, and nothing is renamed.
+                message = ex.Message;
+                return Result.Failed;
+            }
             return Result.Succeeded;
         }
         /// <summary> 
