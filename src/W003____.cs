@@ -38,7 +38,7 @@ namespace IXRIRIO
             string name = null;
 
 
-            Transaction trans = new Transaction(doc, "复制");
+            using Transaction trans = new Transaction(doc, "复制");
 
             trans.Start();
 

@@ -8,7 +8,7 @@ namespace IXRIRIO
 {
     /// <summary>
     /// For each selected framing instance, swaps the type to one named with the text before the
-    /// first 'C' plus "C30", duplicating the type only when no instance already uses that name.
+    /// first 'C' plus "C30", duplicating the type only when its family has no type of that name.
     /// </summary>
     [Transaction(TransactionMode.Manual)]
     [Regeneration(RegenerationOption.Manual)]
@@ -25,11 +25,10 @@ namespace IXRIRIO
 
             FilteredElementCollector col = new FilteredElementCollector(doc);
 
-            col.OfCategory(BuiltInCategory.OST_StructuralFraming).OfClass(typeof(FamilyInstance));
+            col.OfCategory(BuiltInCategory.OST_StructuralFraming).OfClass(typeof(FamilySymbol));
 
             
-            // Every selected id must be a FamilyInstance; any other element makes instance null
-            // and throws.
+            // Selected elements that are not family instances are skipped.
             var selectIds = sel.GetElementIds();
 
             var symbolNameList = new List<string>();
@@ -37,14 +36,10 @@ namespace IXRIRIO
             var symbolList = new List<FamilySymbol>();
 
 
-            // The name list is built only from types that placed framing instances use, so a type
-            // that exists but is unplaced is not found and Duplicate is asked for an existing
-            // name.
+            // The lists hold every framing type, placed or not.
             foreach (Element fm in col)
             {
-                var fi = fm as FamilyInstance;
-
-                var symbol = fi.Symbol;
+                var symbol = fm as FamilySymbol;
                 var name = symbol.Name.ToString();
 
                 symbolNameList.Add(name);
@@ -54,13 +49,17 @@ namespace IXRIRIO
 
 
 
-            Transaction trans = new Transaction(doc, "复制");
+            using Transaction trans = new Transaction(doc, "复制");
 
             trans.Start();
 
             foreach (ElementId id in selectIds)
             {
                 var instance = doc.GetElement(id) as FamilyInstance;
+                if (instance == null)
+                {
+                    continue;
+                }
 
                 var symbol = instance.Symbol;
 
@@ -78,7 +77,8 @@ namespace IXRIRIO
                 string newm = pre + sufix;
 
 
-                if (!symbolNameList.Exists(o => o==newm))
+                // Only a type of the instance's own family is reused.
+                if (!symbolList.Exists(o => o.Name == newm && o.FamilyName == symbol.FamilyName))
                 {
                     var copysymbol = symbol.Duplicate(newm) as FamilySymbol;
                     // The new type is added to both lists, so a later selected beam with the same
@@ -94,7 +94,7 @@ namespace IXRIRIO
                     // If several types share the name, the last match in the list wins.
                     foreach (FamilySymbol type in symbolList)
                     {
-                        if (type.Name.ToString() == newm)
+                        if (type.Name.ToString() == newm && type.FamilyName == symbol.FamilyName)
                         {
                             instance.Symbol = type;
 

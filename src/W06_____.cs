@@ -48,10 +48,10 @@ namespace IXRIRIO
                         foreach (Edge edge in edgeArry)
                         {
                             Curve curve = edge.AsCurve();  //边的曲线
-                            // This assumes every edge is a straight line. For an arc edge the cast
-                            // gives null, and the end point call then throws.
+                            // The start point is read from the curve itself, so an arc edge counts
+                            // as a straight one does.
                             Autodesk.Revit.DB.Line line = curve as Autodesk.Revit.DB.Line;
-                            XYZ p1 = line.GetEndPoint(0); //边的起点
+                            XYZ p1 = curve.GetEndPoint(0); //边的起点
                             // Only each edge's start point is collected. On a closed solid every
                             // vertex is still the start of some edge, so the bounds are complete.
                             xList.Add(p1.X);
@@ -99,7 +99,7 @@ namespace IXRIRIO
                 }
                 // Each floor is written in its own transaction, so earlier floors stay committed
                 // if a later one throws.
-                Transaction act = new Transaction(Database,"事务名称");
+                using Transaction act = new Transaction(Database,"事务名称");
                 act.Start();
                 foreach (ElementId ids in selectedIds)
                 {

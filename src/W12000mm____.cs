@@ -357,10 +357,10 @@ namespace IXRIRIO
                         // The third-to-second distance is always 600 mm for five girders.
                         Ban.Symbol.LookupParameter("第三根桁架与第二根桁架的距离下").Set(1.9685039370078738);
 
-                        huanhui.Add(b1);
-                        huanhui.Add(_XXFBSI - b1);
-                        huanhui.Add(b1 + _hj2hj1);
-                        huanhui.Add(_XXFBSI - (b1 + _hj2hj1));
+                        huanhui.Add(_hj2hj3);
+                        huanhui.Add(_XXFBSI - _hj2hj3);
+                        huanhui.Add(_hj2hj3 + _hj2hj1);
+                        huanhui.Add(_XXFBSI - (_hj2hj3 + _hj2hj1));
                         huanhui.Add(_XXFBSI / 2);
                     }
                     else
@@ -400,10 +400,10 @@ namespace IXRIRIO
                         Ban.Symbol.LookupParameter("第二根桁架与第一根桁架的距离上").Set(_Hjxhj2);
                         Ban.Symbol.LookupParameter("第三根桁架与第二根桁架的距离下").Set(1.9685039370078738);
 
-                        huanhui.Add(b1);
-                        huanhui.Add(_XXFBSI - b1);
-                        huanhui.Add(b1 + _hj2hj1);
-                        huanhui.Add(_XXFBSI - (b1 + _Hjxhj2));
+                        huanhui.Add(tempParam1);
+                        huanhui.Add(_XXFBSI - tempParam1);
+                        huanhui.Add(tempParam1 + _hj2hj1);
+                        huanhui.Add(_XXFBSI - (tempParam1 + _Hjxhj2));
                         // The middle girder is returned 10 mm below the slab's centre, matching
                         // the −10 mm offset of the lower gap.
                         huanhui.Add(_XXFBSI / 2 - (double)(10 / 304.8));

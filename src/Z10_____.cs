@@ -53,8 +53,11 @@ namespace IXRIRIO
                             texIDs.Add(ids);
                         }
                     }
-                    // First throws if a group has no matching text. The outer catch then ends the
-                    // whole command with Failed.
+                    // A group without such a text is no table and is skipped.
+                    if (texIDs.Count == 0)
+                    {
+                        continue;
+                    }
                     ElementId itemId = texIDs.First();
 
                     TextNote textNote = Database.GetElement(itemId) as TextNote;
@@ -128,9 +131,9 @@ namespace IXRIRIO
                                 string sk = null;
                                 string sdd = sc.AsString();
                                 string sde = sb.AsString();
-                                // The key is "编号" alone when "附件类型" is empty, otherwise "编号：附件类型".
-                                // It must match the name taken from the table title.
-                                if (sdd == "")
+                                // The key is "编号" alone when "附件类型" is empty or unfilled, otherwise
+                                // "编号：附件类型". It must match the name taken from the table title.
+                                if (string.IsNullOrEmpty(sdd))
                                 {
                                     sk = sde;
                                 }
@@ -157,9 +160,14 @@ namespace IXRIRIO
                         double gangjina = 0;
                         foreach (string str in 底板id)
                         {
-
-                            // Every bottom-slab name must have a volume, a truss total and a
-                            // count. A missing key throws and the command returns Failed.
+                            // A bottom slab whose truss table is not read yet waits for a later
+                            // truss table.
+                            if (!各桁架板名称和钢量.ContainsKey(str))
+                            {
+                                continue;
+                            }
+                            // Every bottom-slab name must have a volume and a count. A missing key
+                            // throws and the command returns Failed.
                             double rongji = 名称和容积[str];
                             TaskDialog.Show("Revit", str);
                             double gj = Convert.ToDouble(各底板名称和钢量[str]);
@@ -214,8 +222,9 @@ namespace IXRIRIO
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                message = ex.Message;
                 return Result.Failed;
             }
             return Result.Succeeded;

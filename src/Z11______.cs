@@ -56,8 +56,8 @@ namespace IXRIRIO
                 if (familyInstance != null && familyInstance.Symbol.Family.Name.ToString() == "预制板")
                 {
                     #region 预制板计算桁架位置准备
-                    // Any exception while reading the girder or bar parameters is swallowed and
-                    // leaves li_换班上1 empty, so no bars are placed on that slab.
+                    // Any exception while reading the girder or bar parameters ends the command as
+                    // Failed with its message.
                     try
                     {
                         List<double> li_桁架位置判断 = new List<double>();
@@ -203,15 +203,19 @@ namespace IXRIRIO
                         // millimetres, rounded to 6 places.
                         li_换班上1 = li_1.Where(o => li_桁架位置判断.Exists(p => Math.Round(p * 304.8, 6) == Math.Round(o * 304.8, 6))).ToList();
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        message = ex.Message;
+                        return Result.Failed;
                     }
                     #endregion
 
                     #region 查找预制板的板Id，查找板类型的平面
+                    // A slab without the nested slab or its top face has no face; placing bars on
+                    // it then fails inside the transaction below.
                     ElementId subelement = GetBan(doc, familyInstance);
-                    Face banmian = GetBanMian(doc, subelement);
-                    double mianji = banmian.Area;
+                    Face banmian = subelement == null ? null : GetBanMian(doc, subelement);
+                    double mianji = banmian == null ? 0 : banmian.Area;
                     #endregion
 
                     Parameter para_桁架是否替换2 = familyInstance.Symbol.LookupParameter("桁架是否替换2#钢筋");
@@ -331,6 +335,11 @@ namespace IXRIRIO
                             using (Transaction trans = new Transaction(doc, "创建附加筋"))
                             {
                                 trans.Start();
+                                // A type that has never been placed must be activated first.
+                                if (!familySymbol_自动附加钢筋.IsActive)
+                                {
+                                    familySymbol_自动附加钢筋.Activate();
+                                }
                                 foreach (XYZ i in lst_pt_上)
                                 {
                                     // Each bar is hosted on the slab's top face. The family symbol
@@ -407,15 +416,16 @@ namespace IXRIRIO
                                 trans.Commit();
                             }
                         }
-                        catch
+                        catch (Exception ex)
                         {
-
+                            message = ex.Message;
+                            return Result.Failed;
                         }
                     }
                 }
             }
             #endregion
-            // Succeeded is returned even when no bars were placed or errors were swallowed.
+            // Succeeded is returned even when no bars were placed.
             return Result.Succeeded;
         }
         /// <summary>

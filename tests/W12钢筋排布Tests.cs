@@ -46,6 +46,23 @@ namespace IXRIRIO.Tests
         }
 
         [Fact]
+        public void FiveTrussesAreComparedWithTheBarsWhereTheirParametersPutThem()
+        {
+            // 2990 mm at 100 mm: trusses 300 mm from the edges; none stands on a bar.
+            var host = new Host("<Family Id='2' Name='预制板' Category='OST_GenericModel' />" + Type(3, 2990, 3000, 100), 13);
+            host.Run(new W12钢筋排布(), "Yes\nYes\n");
+            Assert.Equal("300", Mm(host, 3, "第一根桁架的位置距离下"));
+            Assert.Equal("0", Mm(host, 3, "桁架是否替换2#钢筋"));
+
+            // 2770 mm at 220 mm: the edge distance grows from 185 to 195 mm to keep the upper gap under 601 mm, so no truss
+            // stands on the bar at 2585 mm.
+            host = new Host("<Family Id='2' Name='预制板' Category='OST_GenericModel' />" + Type(3, 2770, 3000, 220), 13);
+            host.Run(new W12钢筋排布(), "No\nYes\n");
+            Assert.Equal("195", Mm(host, 3, "第一根桁架的位置距离下"));
+            Assert.Equal("0", Mm(host, 3, "桁架是否替换2#钢筋"));
+        }
+
+        [Fact]
         public void WithBothAnswersNoNoFirstBarsAreLaidAndNoTrussReplacesABar()
         {
             var host = new Host(Model(), 15);

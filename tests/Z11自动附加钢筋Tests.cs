@@ -75,6 +75,32 @@ namespace IXRIRIO.Tests
         }
 
         [Fact]
+        public void ABarTypeNeverPlacedIsActivatedFirst()
+        {
+            var host = new Host(Model.Replace("Family='7' />", "Family='7' Active='false' />"), 10);
+
+            Assert.Equal(Result.Succeeded, host.Run(new Z11自动附加钢筋()));
+
+            Assert.Equal(4, Bars(host).Length);
+        }
+
+        [Fact]
+        public void ASlabWithoutItsNestedSlabNeedsItOnlyForBarsAndABarThatCannotBeMadeFailsTheCommand()
+        {
+            string withoutNested = Model.Replace(" SubComponents='6'", "");
+            var host = new Host(withoutNested.Replace("'桁架是否替换2#钢筋' Integer='1'", "'桁架是否替换2#钢筋' Integer='0'"), 10);
+            Assert.Equal(Result.Succeeded, host.Run(new Z11自动附加钢筋()));
+
+            host = new Host(withoutNested, 10);
+            Assert.Equal(Result.Failed, host.Run(new Z11自动附加钢筋()));
+            Assert.Empty(Bars(host));
+
+            host = new Host(Model.Replace("<Parameter Name='GJTypeID' String='' />", ""), 10);
+            Assert.Equal(Result.Failed, host.Run(new Z11自动附加钢筋()));
+            Assert.Empty(Bars(host));
+        }
+
+        [Fact]
         public void NoBarsWithoutTheReplaceFlagAndFailedForATrussCountOutside2To6()
         {
             var host = new Host(Model.Replace("'桁架是否替换2#钢筋' Integer='1'", "'桁架是否替换2#钢筋' Integer='0'"), 10);
