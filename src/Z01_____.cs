@@ -17,7 +17,7 @@ namespace IXRIRIO
         public Result Execute(ExternalCommandData revit, ref string message, ElementSet elements)
         {
 
-            // The handler is added on each run and not removed, so it builds up across runs.
+            // The handler is added for this run and removed before the command returns.
             revit.Application.Application.FailuresProcessing += new EventHandler<FailuresProcessingEventArgs>(OnFailuresProcessing);
 
             UIDocument uidoc = revit.Application.ActiveUIDocument;
@@ -103,13 +103,14 @@ namespace IXRIRIO
                             {
                                 TextElement textele1 = doc.GetElement(id1) as TextElement;
 
-                                if (textele1.Text.ToString() == "参数信息")
+                                // Each table is a group, so an info note lines up under the
+                                // title of its own group.
+                                if (textele1.Text.ToString() == "参数信息" && textele1.GroupId.Equals(textele.GroupId))
                                 {
                                     XYZ xyz2 = textele1.Coord;
 
                                     // Each info note takes the title's X and keeps its own Y and
-                                    // Z. With several titles, the last one processed decides the
-                                    // X.
+                                    // Z.
                                     XYZ newXYZ1 = new XYZ(xyz1.X, xyz2.Y, xyz2.Z);
 
                                     textele1.Coord = newXYZ1;
@@ -137,17 +138,19 @@ namespace IXRIRIO
                     {
                         if (text.Text.ToString() == "构件数量统计表")
                         {
-                            // A note outside any group gives InvalidElementId, and deleting that
-                            // throws; the outer catch then shows the error.
+                            // A note outside any group gives InvalidElementId, which is not
+                            // deleted, and a group is listed once however many such notes it holds.
                             ElementId id = text.GroupId;
 
-                            deleteId.Add(id);
+                            if (!id.Equals(ElementId.InvalidElementId) && !deleteId.Contains(id))
+                            {
+                                deleteId.Add(id);
+                            }
                         }
                     }
 
 
-                    // Deleting a group removes its members. Duplicate ids from notes in the same
-                    // group make the second delete fail.
+                    // Deleting a group removes its members.
                     foreach (ElementId mm in deleteId)
                     {
                         doc.Delete(mm);
@@ -168,6 +171,8 @@ namespace IXRIRIO
             {
                 TaskDialog.Show("错误提示", e.ToString());
             }
+
+            revit.Application.Application.FailuresProcessing -= new EventHandler<FailuresProcessingEventArgs>(OnFailuresProcessing);
 
 
 
@@ -200,7 +205,8 @@ namespace IXRIRIO
             {
 
                 foreach (FailureMessageAccessor f in failures)
-                    failuresAccessor.DeleteWarning(f);
+                    if (f.GetSeverity() == FailureSeverity.Warning)
+                        failuresAccessor.DeleteWarning(f);
 
                 e.SetProcessingResult(FailureProcessingResult.ProceedWithCommit);
             }

@@ -23,6 +23,12 @@ namespace IXRIRIO
        
             List<double> listDouble32 = new List<double>();
             List<double> listDouble33 = new List<double>();
+            // Beside listDouble33, one entry per slab: its id, its point and the index of its
+            // first lifting point in listXYZ16. banOf gives each placed symbol and tick its slab.
+            List<ElementId> listBan33 = new List<ElementId>();
+            List<XYZ> listXYZ33 = new List<XYZ>();
+            List<int> listInt33 = new List<int>();
+            Dictionary<ElementId, int> banOf = new Dictionary<ElementId, int>();
 
             List<ElementId> listELementIdz = new List<ElementId>();
             XYZ point_w = new XYZ();
@@ -108,7 +114,7 @@ namespace IXRIRIO
                 {
                     // If no dimension type has this name, dimTypes1 stays empty. The First call
                     // when the first dimension is created then throws, and the outer catch ends
-                    // the command after the tick lines are drawn but before any dimension is made.
+                    // the command as Failed.
                     if (dimType.Name.ToString() == "WW-集中标注")
                         {
                             dimTypes1.Add(dimType);
@@ -192,6 +198,9 @@ namespace IXRIRIO
                             // divides by the same factor to get radians back.
                             double c1 = b1 * 57.29577952;
                             listDouble33.Add(c1);
+                            listBan33.Add(id3);
+                            listXYZ33.Add(point_w);
+                            listInt33.Add(listXYZ16.Count);
 
                             // Slabs whose span is below this many feet get lifting points only
                             // near the two ends. Longer spans also get a pair at mid-span (p5, p6
@@ -269,18 +278,27 @@ namespace IXRIRIO
                 }
                 // Each symbol is placed in its own transaction. A failing point is rolled back
                 // alone, and the loop goes on with the next one.
+                int index16 = 0;
                 foreach (XYZ Point in listXYZ16)
                 {
+                    int ban16 = listInt33.FindLastIndex(o => o <= index16);
+                    index16++;
                     using (Transaction tran = new Transaction(doc, @"xxx"))
                     {
                         try
                         {
                             tran.Start();
                             FamilySymbol fs = listFamilySymbol1.First();
+                            // A type that has never been placed must be activated first.
+                            if (!fs.IsActive)
+                            {
+                                fs.Activate();
+                            }
                             // This is the view-specific overload, so the symbols are detail items
                             // in the active view only.
                             FamilyInstance mainAnnotationtag = doc.Create.NewFamilyInstance(Point, fs, v);
                             listELementIdz.Add(mainAnnotationtag.Id);
+                            banOf[mainAnnotationtag.Id] = ban16;
 
                             tran.Commit();
                         }
@@ -300,20 +318,18 @@ namespace IXRIRIO
 
 
 
-                // Every placed symbol is rotated about a vertical axis through point_w by the
-                // first slab's angle. This only matches each slab when a single slab is selected,
-                // or when all selected slabs share the last slab's location and the first slab's
-                // rotation.
+                // Every placed symbol is rotated about a vertical axis through its own slab's point
+                // by that slab's angle.
                 foreach (ElementId id in listELementIdz)
                 {
                     FamilyInstance familyInstance16 = doc.GetElement(id) as FamilyInstance;
                     LocationPoint line17 = familyInstance16.Location as LocationPoint;
                     XYZ p11 = XYZ.Zero;
                     XYZ p12 =XYZ.Zero;
-                    double rotation12 = listDouble33.First();
+                    double rotation12 = listDouble33[banOf[id]];
             
    
-                    p11 = point_w;
+                    p11 = listXYZ33[banOf[id]];
                     // A vertical axis needs two distinct points, so the second point is raised 2
                     // ft. Only the direction matters for the rotation.
                     p12 = new XYZ(p11.X, p11.Y, p11.Z + 2);
@@ -513,13 +529,11 @@ namespace IXRIRIO
 
 
 
-                            // The short/long branch below tests the field width, which holds the
-                            // last slab from the first pass, while the tick positions use this
-                            // slab's own span, width3. The two agree only when a single slab is
-                            // selected.
+                            // The short/long branch below tests this slab's own span, width3, as
+                            // the tick positions do.
                             double width3 = parameter51.AsDouble();
 
-                            if (width < 9.84251968503937)
+                            if (width3 < 9.84251968503937)
                             {
                                 // These ticks sit just above the top edge and line up with the
                                 // lifting-point columns: both ends, the two end offsets, and in
@@ -585,6 +599,10 @@ namespace IXRIRIO
                                     tran.Commit();
                                 }
                             }
+                            foreach (ElementId tick in lineIdList6.Concat(lineIdList7).Concat(lineIdList8).Where(o => !banOf.ContainsKey(o)).ToList())
+                            {
+                                banOf[tick] = listBan33.IndexOf(familyInstance51.Id);
+                            }
                         }
                         else
                         {
@@ -601,7 +619,7 @@ namespace IXRIRIO
                 //选项配置，需要参考，如果为true，则类似Intersect选项，这些面被返回
                 opt2.ComputeReferences = true;
                 opt2.DetailLevel = Autodesk.Revit.DB.ViewDetailLevel.Fine;
-                // Tick lines are drawn unrotated and then rotated about point_w by the first
+                // Tick lines are drawn unrotated and then rotated about their slab's point by that
                 // slab's angle, the same way the lifting symbols were. This keeps the dimension
                 // references lined up with the symbols.
                 foreach (ElementId id in lineIdList6)
@@ -611,12 +629,12 @@ namespace IXRIRIO
                     {
                         tran54.Start();
                         DetailCurve detailLine54 = doc.GetElement(id) as DetailCurve;
-                        XYZ XYZa = point_w;
+                        XYZ XYZa = listXYZ33[banOf[id]];
                         // The axis end is raised 30 ft. Only the vertical direction matters for
                         // the rotation.
                         XYZ XYZb = new XYZ(XYZa.X, XYZa.Y, XYZa.Z + 30);
                         Line line = Line.CreateBound(XYZa,XYZb);
-                        double c = listDouble33.First();
+                        double c = listDouble33[banOf[id]];
                        
                         ElementTransformUtils.RotateElement(doc, id, line, c/57.29577952);
                         tran54.Commit();
@@ -627,12 +645,12 @@ namespace IXRIRIO
    
                     foreach (ElementId id in lineIdList7)
                     {
-                        double dbe = listDouble33.First();
+                        double dbe = listDouble33[banOf[id]];
                         using (Transaction tran = new Transaction(doc, "trans25"))
                         {
                             tran.Start();
                             DetailCurve detailLine512 = doc.GetElement(id) as DetailCurve;
-                            XYZ XYZa2 = point_w;
+                            XYZ XYZa2 = listXYZ33[banOf[id]];
                             XYZ XYZb = new XYZ(XYZa2.X, XYZa2.Y, XYZa2.Z+30);
                             Line line = Line.CreateBound(XYZa2, XYZb);
                             ElementTransformUtils.RotateElement(doc, id, line, dbe/57.29577952);
@@ -648,10 +666,10 @@ namespace IXRIRIO
                     {
                         tran.Start();
                         DetailCurve detailLine = doc.GetElement(id) as DetailCurve;
-                        XYZ XYZa3 = point_w;
+                        XYZ XYZa3 = listXYZ33[banOf[id]];
                         XYZ XYZb = new XYZ(XYZa3.X, XYZa3.Y, XYZa3.Z+30);
                         Line line = Line.CreateBound(XYZa3, XYZb);
-                        double h = listDouble33.First();
+                        double h = listDouble33[banOf[id]];
                         ElementTransformUtils.RotateElement(doc, id, line, h/57.29577952);
                         tran.Commit();
 
@@ -688,7 +706,7 @@ namespace IXRIRIO
                 }
                 // The dimension line runs from the end of the first tick to the end of the last
                 // one. If the list is empty, First throws, and the outer catch ends the command
-                // with nothing dimensioned.
+                // as Failed.
                 XYZ pb1 = XYZList3.First();
                 XYZ pb2 = XYZList3.Last();
                 Line lineb = Line.CreateBound(pb1, pb2);
@@ -853,7 +871,13 @@ namespace IXRIRIO
 
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // Revit undoes every transaction of a failed command, so no half-finished
+                // drawing is left.
+                message = ex.Message;
+                return Autodesk.Revit.UI.Result.Failed;
+            }
 
             
 

@@ -80,10 +80,11 @@ namespace IXRIRIO
 
 
                             // 57.29577952 converts radians to degrees. Modulo 180 folds opposite
-                            // directions together, so 0°–20° and 180°–200° give direction 0 and
-                            // anything else gives 1. A negative rotation leaves a negative
-                            // remainder, which also gives 0.
-                            if (rotationValue * 57.29577952 % 180 < 20)
+                            // directions together, so within 20° of either horizontal direction
+                            // (0°–20°, 160°–200°, 340°–360°) gives direction 0 and anything else
+                            // gives 1. A negative rotation leaves a negative remainder, which also
+                            // gives 0.
+                            if (rotationValue * 57.29577952 % 180 < 20 || rotationValue * 57.29577952 % 180 > 160)
                             {
 
                                 pa.Set(0);
@@ -111,7 +112,7 @@ namespace IXRIRIO
                             {
 
 
-                                if (rotationValue * 57.29577952 % 180 < 20)
+                                if (rotationValue * 57.29577952 % 180 < 20 || rotationValue * 57.29577952 % 180 > 160)
                                 {
                                     ins.TagHeadPosition = headPos2;
                                 }

@@ -19,8 +19,7 @@ namespace IXRIRIO
         public Result Execute(ExternalCommandData revit, ref string message, ElementSet elements)
         {
 
-            // The handler is added on every run and never removed, so handlers pile up across
-            // invocations while the session lasts.
+            // The handler is added for this run and removed before the command returns.
             revit.Application.Application.FailuresProcessing += new EventHandler<FailuresProcessingEventArgs>(OnFailuresProcessing);
 
             UIDocument uidoc = revit.Application.ActiveUIDocument;
@@ -106,6 +105,8 @@ namespace IXRIRIO
 
             }
 
+            revit.Application.Application.FailuresProcessing -= new EventHandler<FailuresProcessingEventArgs>(OnFailuresProcessing);
+
 
             return Result.Succeeded;
         }
@@ -135,7 +136,8 @@ namespace IXRIRIO
             {
 
                 foreach (FailureMessageAccessor f in failures)
-                    failuresAccessor.DeleteWarning(f);
+                    if (f.GetSeverity() == FailureSeverity.Warning)
+                        failuresAccessor.DeleteWarning(f);
 
                 e.SetProcessingResult(FailureProcessingResult.ProceedWithCommit);
             }

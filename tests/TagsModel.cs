@@ -18,6 +18,16 @@ namespace IXRIRIO.Tests
   <IndependentTag Id='23' Category='OST_StructuralFramingTags' Tagged='13' Head='30 5 0' OwnerView='1'><Parameter Name='方向' Integer='9' /></IndependentTag>
   <TextNote Id='30' Text='说明' OwnerView='1' />";
 
+        /// <summary>Tags of a 4-truss slab turned 170°, a slab whose type has no 桁架钢筋数 and a beam placed by a curve.</summary>
+        public const string MoreTags = @"
+  <FamilySymbol Id='6' Name='PB' Family='2' />
+  <FamilyInstance Id='14' Symbol='3' Point='50 0 0' Rotation='2.9670597283903604' />
+  <FamilyInstance Id='15' Symbol='6' Point='60 0 0' Rotation='0' />
+  <FamilyInstance Id='16' Symbol='3' Start='70 0 0' End='80 0 0' />
+  <IndependentTag Id='25' Category='OST_StructuralFramingTags' Tagged='14' Head='50 5 0' OwnerView='1'><Parameter Name='方向' Integer='9' /></IndependentTag>
+  <IndependentTag Id='26' Category='OST_StructuralFramingTags' Tagged='15' Head='60 5 0' OwnerView='1'><Parameter Name='方向' Integer='9' /></IndependentTag>
+  <IndependentTag Id='27' Category='OST_StructuralFramingTags' Tagged='16' Head='70 5 0' OwnerView='1'><Parameter Name='方向' Integer='9' /></IndependentTag>";
+
         /// <summary>A tag of the slab 13 whose family has no 方向.</summary>
         public const string TagWithoutDirection = @"
   <IndependentTag Id='24' Category='OST_StructuralFramingTags' Tagged='13' Head='40 5 0' OwnerView='1' />";

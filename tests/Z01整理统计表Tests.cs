@@ -43,15 +43,39 @@ namespace IXRIRIO.Tests
         }
 
         [Fact]
-        public void ACountTableOutsideAGroupShowsTheErrorAndChangesNothing()
+        public void ACountTableOutsideAGroupStaysAndAGroupHoldingTwoIsDeletedOnce()
         {
             var host = new Host(Model.Replace("Members='24 25'", "Members='25'"));
 
             host.Run(new Z01整理统计表());
 
-            Assert.Contains("错误提示", host.Output);
-            Assert.Equal("底板编号", ((TextNote)host[20]).Text);
+            Assert.Contains("恭喜你，统计表整理完毕！！！", host.Output);
+            Assert.Equal("参数名称", ((TextNote)host[20]).Text);
+            Assert.NotNull(host[24]);
             Assert.NotNull(host[40]);
+
+            host = new Host(Model.Replace("Text='数量'", "Text='构件数量统计表'"));
+
+            host.Run(new Z01整理统计表());
+
+            Assert.Contains("恭喜你，统计表整理完毕！！！", host.Output);
+            Assert.Null(host[40]);
+        }
+
+        [Fact]
+        public void EachTablesInfoNotesLineUpUnderTheTitleOfItsOwnGroup()
+        {
+            var host = new Host(Model + @"
+  <TextNote Id='26' Text='底板编号' Coord='30 10 0' OwnerView='1' />
+  <TextNote Id='27' Text='PB1' Coord='33 8 0' OwnerView='1' />
+  <Group Id='41' Members='20 21 22 23' OwnerView='1' />
+  <Group Id='42' Members='26 27' OwnerView='1' />");
+
+            host.Run(new Z01整理统计表());
+
+            Assert.Equal(5, ((TextNote)host[21]).Coord.X);
+            Assert.Equal(5, ((TextNote)host[22]).Coord.X);
+            Assert.Equal(30, ((TextNote)host[27]).Coord.X);
         }
 
         [Fact]
@@ -74,6 +98,11 @@ namespace IXRIRIO.Tests
             Z01整理统计表.DeleteWarning("事务名称", other);
             Assert.Equal(FailureProcessingResult.Continue, other.ProcessingResult);
             Assert.Equal(2, other.GetFailuresAccessor().GetFailureMessages().Count);
+
+            var errorAndWarning = new FailuresProcessingEventArgs(new FailuresAccessor("事务名称",
+                new List<FailureMessageAccessor> { new FailureMessageAccessor(FailureSeverity.Error), new FailureMessageAccessor() }));
+            Z01整理统计表.DeleteWarning("事务名称", errorAndWarning);
+            Assert.Equal(FailureSeverity.Error, Assert.Single(errorAndWarning.GetFailuresAccessor().GetFailureMessages()).GetSeverity());
 
             var none = Args("事务名称", 0);
             none.SetProcessingResult(FailureProcessingResult.ProceedWithCommit);

@@ -76,5 +76,39 @@ namespace IXRIRIO.Tests
             Assert.Equal(new[] { "600", "1150", "1150", "600" }, Mm(All<Dimension>(host)[1]));
             Assert.Equal(11.2, ((TextNote)host[16]).Coord.X, 9);
         }
+
+        [Fact]
+        public void EachOfTwoSlabsGetsItsPointsTurnedAboutItselfAndTicksForItsOwnSpan()
+        {
+            // Slab 21: 3500 mm span at (40, 20) turned 90°, beside slab 10: 2900 mm span unturned.
+            var host = new Host(Model(2900, 3, 0) + $@"
+  <FamilySymbol Id='20' Name='PB2' Family='2'>
+    <Parameter Name='实际板跨' Double='{3500 / 304.8:R}' /><Parameter Name='实际板宽' Double='{1500 / 304.8:R}' />
+    <Parameter Name='第一根桁架的位置距离上' Double='{210 / 304.8:R}' /><Parameter Name='桁架钢筋数' Integer='3' /><Parameter Name='板类型' Integer='0' />
+    <Parameter Name='2#单向板参数l1' Double='{100 / 304.8:R}' /><Parameter Name='2#单向板参数l2' Double='{120 / 304.8:R}' />
+    <Parameter Name='单向板参数l1' Double='{90 / 304.8:R}' /><Parameter Name='单向板参数l2' Double='{80 / 304.8:R}' />
+  </FamilySymbol>
+  <FamilyInstance Id='21' Symbol='20' Point='40 20 0' Rotation='1.5707963267948966' />", 10, 21, 16);
+
+            Assert.Equal(Autodesk.Revit.UI.Result.Succeeded, host.Run(new Z02模板图标注()));
+
+            LocationPoint[] points = All<FamilyInstance>(host).Where(i => i.Name == "WW_TagBan吊点" && !i.Id.Equals(new ElementId(11)))
+                .Select(i => (LocationPoint)i.Location).ToArray();
+            Assert.Equal(10, points.Length);
+            Assert.Equal(10 + 600 / 304.8, points[0].Point.X, 9);
+            Assert.Equal(0, points[0].Rotation, 9);
+            Assert.Equal(40 - 210 / 304.8, points[4].Point.X, 9);
+            Assert.Equal(20 + 600 / 304.8, points[4].Point.Y, 9);
+            // 8 ticks each, 4 above the short slab and 5 above the long one, beside the unselected lines 13, 14 and 15.
+            Assert.Equal(28, All<DetailLine>(host).Length);
+        }
+
+        [Fact]
+        public void WithoutTheTitleSelectedItFails()
+        {
+            var host = new Host(Model(2900, 3, 0), 10);
+
+            Assert.Equal(Autodesk.Revit.UI.Result.Failed, host.Run(new Z02模板图标注()));
+        }
     }
 }

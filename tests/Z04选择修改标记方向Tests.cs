@@ -22,6 +22,17 @@ namespace IXRIRIO.Tests
         }
 
         [Fact]
+        public void ATagOfASlabTurned170CountsAsHorizontal()
+        {
+            var host = new Host(TagsModel.Xml + TagsModel.MoreTags, 25);
+
+            host.Run(new Z04选择修改标记方向());
+
+            Assert.Equal("0", host.Value(25, "方向"));
+            Assert.Equal(3.5, ((IndependentTag)host[25]).TagHeadPosition.Y);
+        }
+
+        [Fact]
         public void ATagWithoutDirectionShowsTheErrorAndTheOthersAreStillSet()
         {
             var host = new Host(TagsModel.Xml + TagsModel.TagWithoutDirection, 24, 20);

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Events;
 using Autodesk.Revit.UI;
 using IXRIRIO.Mian;
 using Xunit;
@@ -23,6 +25,17 @@ namespace IXRIRIO.Tests
             Assert.Equal("PB3", ((TextNote)host[11]).Text);
             Assert.Equal("PB3", ((TextNote)host[12]).Text);
             Assert.Equal("PB1详图", ((TextNote)host[13]).Text);
+        }
+
+        [Fact]
+        public void AnErrorIsLeftWhereTheWarningsOfTheNamedTransactionAreDeleted()
+        {
+            var e = new FailuresProcessingEventArgs(new FailuresAccessor("事务名称",
+                new List<FailureMessageAccessor> { new FailureMessageAccessor(FailureSeverity.Error), new FailureMessageAccessor() }));
+
+            Z07修改字符.DeleteWarning("事务名称", e);
+
+            Assert.Equal(FailureSeverity.Error, Assert.Single(e.GetFailuresAccessor().GetFailureMessages()).GetSeverity());
         }
 
         [Fact]

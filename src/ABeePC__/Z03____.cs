@@ -34,16 +34,23 @@ namespace IXRIRIO.ABeePC助手
                     tran.Start();
                     foreach (IndependentTag tag in tags)
                     {
-                        // If the tag family has no parameter named 方向, this is null and the Set
-                        // below throws, which aborts the whole loop and rolls back every tag.
+                        // A tag whose family has no parameter named 方向 is skipped.
                         Parameter tagparam = tag.LookupParameter("方向");
+                        if (tagparam == null)
+                        {
+                            continue;
+                        }
                         //获得标记引用梁
                         ElementId refId = tag.TaggedLocalElementId;
                         // Works only for point-based framing; a tag on a beam placed by a curve
-                        // has no LocationPoint, so lp is null and the loop ends in the catch.
+                        // has no LocationPoint and is skipped.
                         FamilyInstance bengber = doc.GetElement(refId) as FamilyInstance;
                         //梁信息
                         LocationPoint lp = bengber.Location as LocationPoint;
+                        if (lp == null)
+                        {
+                            continue;
+                        }
                         double rotation = lp.Rotation;
                         angle = rotation;
                         XYZ p = lp.Point;
@@ -55,7 +62,8 @@ namespace IXRIRIO.ABeePC助手
                         ep = new XYZ(sp.X, sp.Y, sp.Z + 2);
                         Line ln = Line.CreateBound(sp, ep);
                         //標記方向
-                        if (rotation * 57.29577952 % 179 < 20)
+                        // Within 20° of either horizontal direction counts as horizontal.
+                        if (rotation * 57.29577952 % 180 < 20 || rotation * 57.29577952 % 180 > 160)
                         {
                             tagparam.Set(0);
                         }
@@ -72,11 +80,16 @@ namespace IXRIRIO.ABeePC助手
 
                         //根据桁架钢筋数移动标记
                         Parameter p3 = bengber.Symbol.LookupParameter("桁架钢筋数");
-                        // Both counts 4 and 2 take the same moves; any other count, or an empty
-                        // value, leaves the tag where it is, though its flag is already set.
+                        // Both counts 4 and 2 take the same moves; any other count, an empty
+                        // value or a type without the count leaves the tag where it is, though its
+                        // flag is already set.
+                        if (p3 == null)
+                        {
+                            continue;
+                        }
                         if (p3.AsValueString() == "4")
                         {
-                            if (rotation * 57.29577952 % 179 < 20)
+                            if (rotation * 57.29577952 % 180 < 20 || rotation * 57.29577952 % 180 > 160)
                             {
                                 tag.TagHeadPosition = p1;
                             }
@@ -87,7 +100,7 @@ namespace IXRIRIO.ABeePC助手
                         }
                         else if (p3.AsValueString() == "2")
                         {
-                            if (rotation * 57.29577952 % 179 < 20)
+                            if (rotation * 57.29577952 % 180 < 20 || rotation * 57.29577952 % 180 > 160)
                             {
                                 tag.TagHeadPosition = p1;
                             }
@@ -109,8 +122,9 @@ namespace IXRIRIO.ABeePC助手
             catch (Exception ex)
             {
                 // Any failure skips the commit, so disposing the transaction rolls back all
-                // changes, yet the command still reports success.
+                // changes, and the command reports the failure.
                 TaskDialog.Show("aa", ex.ToString());
+                return Result.Failed;
             }
             return Result.Succeeded;
         }
