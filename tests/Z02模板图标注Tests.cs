@@ -11,13 +11,7 @@ namespace IXRIRIO.Tests
         /// marker lines (13 thin and long, 14 thick of 176 mm, 15 thin and short) and the "板模板图" title (16).
         /// </summary>
         static string Model(int span, int trusses, double rotation) => $@"
-  <Family Id='2' Name='预制板' Category='OST_GenericModel' />
-  <FamilySymbol Id='3' Name='PB1' Family='2'>
-    <Parameter Name='实际板跨' Double='{span / 304.8:R}' /><Parameter Name='实际板宽' Double='{1500 / 304.8:R}' />
-    <Parameter Name='第一根桁架的位置距离上' Double='{210 / 304.8:R}' /><Parameter Name='桁架钢筋数' Integer='{trusses}' /><Parameter Name='板类型' Integer='0' />
-    <Parameter Name='2#单向板参数l1' Double='{100 / 304.8:R}' /><Parameter Name='2#单向板参数l2' Double='{120 / 304.8:R}' />
-    <Parameter Name='单向板参数l1' Double='{90 / 304.8:R}' /><Parameter Name='单向板参数l2' Double='{80 / 304.8:R}' />
-  </FamilySymbol>
+  <Family Id='2' Name='预制板' Category='OST_GenericModel' />" + Type(3, span, trusses) + $@"
   <GraphicsStyle Id='5' Name='细线' />
   <GraphicsStyle Id='6' Name='WW_粗线' />
   <Family Id='7' Name='吊点符号' Category='OST_DetailComponents' />
@@ -30,6 +24,15 @@ namespace IXRIRIO.Tests
   <DetailLine Id='14' LineStyle='6' Start='0 0 0' End='{176 / 304.8:R} 0 0' OwnerView='1' />
   <DetailLine Id='15' LineStyle='5' Start='0 0 0' End='1 0 0' OwnerView='1' />
   <TextNote Id='16' Text='板模板图' Coord='12 15 0' OwnerView='1' />";
+
+        /// <summary>A slab type 1500 mm wide of that span and truss count, of plate type 0.</summary>
+        static string Type(int id, int span, int trusses) => $@"
+  <FamilySymbol Id='{id}' Name='PB{id}' Family='2'>
+    <Parameter Name='实际板跨' Double='{span / 304.8:R}' /><Parameter Name='实际板宽' Double='{1500 / 304.8:R}' />
+    <Parameter Name='第一根桁架的位置距离上' Double='{210 / 304.8:R}' /><Parameter Name='桁架钢筋数' Integer='{trusses}' /><Parameter Name='板类型' Integer='0' />
+    <Parameter Name='2#单向板参数l1' Double='{100 / 304.8:R}' /><Parameter Name='2#单向板参数l2' Double='{120 / 304.8:R}' />
+    <Parameter Name='单向板参数l1' Double='{90 / 304.8:R}' /><Parameter Name='单向板参数l2' Double='{80 / 304.8:R}' />
+  </FamilySymbol>";
 
         static T[] All<T>(Host host) => new FilteredElementCollector(host.Doc).OfClass(typeof(T)).Cast<T>().ToArray();
 
@@ -81,13 +84,7 @@ namespace IXRIRIO.Tests
         public void EachOfTwoSlabsGetsItsPointsTurnedAboutItselfAndTicksForItsOwnSpan()
         {
             // Slab 21: 3500 mm span at (40, 20) turned 90°, beside slab 10: 2900 mm span unturned.
-            var host = new Host(Model(2900, 3, 0) + $@"
-  <FamilySymbol Id='20' Name='PB2' Family='2'>
-    <Parameter Name='实际板跨' Double='{3500 / 304.8:R}' /><Parameter Name='实际板宽' Double='{1500 / 304.8:R}' />
-    <Parameter Name='第一根桁架的位置距离上' Double='{210 / 304.8:R}' /><Parameter Name='桁架钢筋数' Integer='3' /><Parameter Name='板类型' Integer='0' />
-    <Parameter Name='2#单向板参数l1' Double='{100 / 304.8:R}' /><Parameter Name='2#单向板参数l2' Double='{120 / 304.8:R}' />
-    <Parameter Name='单向板参数l1' Double='{90 / 304.8:R}' /><Parameter Name='单向板参数l2' Double='{80 / 304.8:R}' />
-  </FamilySymbol>
+            var host = new Host(Model(2900, 3, 0) + Type(20, 3500, 3) + @"
   <FamilyInstance Id='21' Symbol='20' Point='40 20 0' Rotation='1.5707963267948966' />", 10, 21, 16);
 
             Assert.Equal(Autodesk.Revit.UI.Result.Succeeded, host.Run(new Z02模板图标注()));
